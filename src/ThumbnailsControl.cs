@@ -270,7 +270,11 @@ namespace ExtendedPDFViewer {
             this.showingThumbs = false;
         }
         private Bitmap GetThumbnail(int page, int size) {
-            return null;
+            Bitmap thumb = new Bitmap(size, size);
+            using (Graphics g = Graphics.FromImage(thumb)) {
+                this.pdfDoc.DrawPlainPage(g, page + 1, new Rectangle(0, 0, size, size));
+            }
+            return thumb;
         }
 
         /// <summary>
@@ -318,10 +322,10 @@ namespace ExtendedPDFViewer {
                         }
                         thumbRects[newIndex - 1].Ctrl.Image = img;
 
-                        // MovePage is called with the window-relative Tag values. Select, in
-                        // contrast, takes a page number and subtracts lockBase.
-                        this.pdfDoc.MovePage((int)thumb.Tag, newIndex - 1);
-                        this.Select(newIndex - 1);
+                        // The slots are window-relative and 0-based. MovePage takes 1-based page
+                        // numbers and Select a 0-based page number, so both add lockBase.
+                        this.pdfDoc.MovePage(this.lockBase + (int)thumb.Tag + 1, this.lockBase + newIndex);
+                        this.Select(this.lockBase + newIndex - 1);
                     }
                     if ((int)thumb.Tag > newIndex) {
                         // move thumb to left
@@ -331,8 +335,8 @@ namespace ExtendedPDFViewer {
                         }
                         thumbRects[newIndex].Ctrl.Image = img;
 
-                        this.pdfDoc.MovePage((int)thumb.Tag, newIndex);
-                        this.Select(newIndex);
+                        this.pdfDoc.MovePage(this.lockBase + (int)thumb.Tag + 1, this.lockBase + newIndex + 1);
+                        this.Select(this.lockBase + newIndex);
                     }
                 }
             }

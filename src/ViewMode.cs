@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace ExtendedPDFViewer
 {
     /// <summary>
-    /// Three display modes for an open PDF, from preview to editing.
+    /// Three display modes for an open PDF, from showing to editing.
     /// </summary>
-    public enum ViewMode { preview, view, edit }
+    public enum ViewMode { show, view, edit }
 }

@@ -728,12 +728,12 @@ namespace ExtendedPDFViewer
                             {
                                 pdf.SelectPage(idx);
                                 gdImage.TiffSelectPage(imageId, 1);
+                                // The unit is switched to inches so the page size and the image's
+                                // GetHeightInches and GetWidthInches are in the same unit, and back
+                                // to points afterwards for the other edits.
+                                pdf.SetMeasurementUnit(PdfMeasurementUnit.PdfMeasurementUnitInch);
                                 if (action == ChangeFileAction.overlay)
                                 {
-                                    // The unit is switched to inches so the page height and the
-                                    // image's GetHeightInches and GetWidthInches are in the same
-                                    // unit.
-                                    pdf.SetMeasurementUnit(PdfMeasurementUnit.PdfMeasurementUnitInch);
                                     string objKey = pdf.AddImageFromGdPictureImage(imageId, false, false);
                                     float h = (float)gdImage.GetHeightInches(imageId);
                                     pdf.DrawImage(objKey, 0, pdf.GetPageHeight() - h,
@@ -750,7 +750,10 @@ namespace ExtendedPDFViewer
                                     float ih = (float)gdImage.GetHeightInches(imageId);
                                     pdf.DrawImage(objKey, 0, h - ih,
                                         (float)gdImage.GetWidthInches(imageId), (float)gdImage.GetHeightInches(imageId));
+                                    pdf.DrawPage(pdf, pdf.GetPageCount(), 0, 0, w, h);
+                                    pdf.DeletePage(pdf.GetPageCount());
                                 }
+                                pdf.SetMeasurementUnit(PdfMeasurementUnit.PdfMeasurementUnitPoint);
                                 thumbnailEx1.LoadFromGdPicturePDF(pdf);
                                 gdViewer1.Redraw();
                             }
@@ -809,6 +812,7 @@ namespace ExtendedPDFViewer
                     }
 				}
                 this.Cursor = Cursors.Default;
+                Recount();
 			}
 		}
 		
@@ -1912,12 +1916,16 @@ namespace ExtendedPDFViewer
 			this.insertFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.appendFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.replaceWithFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.stampWithFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.underlayWithFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
 			this.deletePageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.contextMenuStripDrop = new System.Windows.Forms.ContextMenuStrip();
 			this.toolStripMenuItemDropInsert = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItemDropAppend = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItemDropReplace = new System.Windows.Forms.ToolStripMenuItem();
+			this.toolStripMenuItemDropStamp = new System.Windows.Forms.ToolStripMenuItem();
+			this.toolStripMenuItemDropUnder = new System.Windows.Forms.ToolStripMenuItem();
 			this.splitContainer1.Panel1.SuspendLayout();
 			this.splitContainer1.Panel2.SuspendLayout();
 			this.splitContainer1.SuspendLayout();
@@ -2383,6 +2391,8 @@ namespace ExtendedPDFViewer
             this.insertFileToolStripMenuItem,
             this.appendFileToolStripMenuItem,
             this.replaceWithFileToolStripMenuItem,
+            this.stampWithFileToolStripMenuItem,
+            this.underlayWithFileToolStripMenuItem,
             this.toolStripMenuItem2,
             this.deletePageToolStripMenuItem});
 			this.contextMenuStripThumbnail.Name = "contextMenuStripPage";
@@ -2441,6 +2451,18 @@ namespace ExtendedPDFViewer
 			this.replaceWithFileToolStripMenuItem.Name = "replaceWithFileToolStripMenuItem";
 			this.replaceWithFileToolStripMenuItem.Click += new System.EventHandler(this.replaceWithFileToolStripMenuItem_Click);
 			// 
+			// stampWithFileToolStripMenuItem
+			// 
+			resources.ApplyResources(this.stampWithFileToolStripMenuItem, "stampWithFileToolStripMenuItem");
+			this.stampWithFileToolStripMenuItem.Name = "stampWithFileToolStripMenuItem";
+			this.stampWithFileToolStripMenuItem.Click += new System.EventHandler(this.stampWithFileToolStripMenuItem_Click);
+			// 
+			// underlayWithFileToolStripMenuItem
+			// 
+			resources.ApplyResources(this.underlayWithFileToolStripMenuItem, "underlayWithFileToolStripMenuItem");
+			this.underlayWithFileToolStripMenuItem.Name = "underlayWithFileToolStripMenuItem";
+			this.underlayWithFileToolStripMenuItem.Click += new System.EventHandler(this.underlayWithFileToolStripMenuItem_Click);
+			// 
 			// toolStripMenuItem2
 			// 
 			this.toolStripMenuItem2.Name = "toolStripMenuItem2";
@@ -2457,7 +2479,9 @@ namespace ExtendedPDFViewer
 			this.contextMenuStripDrop.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripMenuItemDropInsert,
             this.toolStripMenuItemDropAppend,
-            this.toolStripMenuItemDropReplace});
+            this.toolStripMenuItemDropReplace,
+            this.toolStripMenuItemDropStamp,
+            this.toolStripMenuItemDropUnder});
 			this.contextMenuStripDrop.Name = "contextMenuStripPage";
 			resources.ApplyResources(this.contextMenuStripDrop, "contextMenuStripDrop");
 			// 
@@ -2478,6 +2502,18 @@ namespace ExtendedPDFViewer
 			this.toolStripMenuItemDropReplace.Name = "toolStripMenuItemDropReplace";
 			resources.ApplyResources(this.toolStripMenuItemDropReplace, "toolStripMenuItemDropReplace");
 			this.toolStripMenuItemDropReplace.Click += new System.EventHandler(this.toolStripMenuItemDropReplace_Click);
+			// 
+			// toolStripMenuItemDropStamp
+			// 
+			this.toolStripMenuItemDropStamp.Name = "toolStripMenuItemDropStamp";
+			resources.ApplyResources(this.toolStripMenuItemDropStamp, "toolStripMenuItemDropStamp");
+			this.toolStripMenuItemDropStamp.Click += new System.EventHandler(this.toolStripMenuItemDropStamp_Click);
+			// 
+			// toolStripMenuItemDropUnder
+			// 
+			this.toolStripMenuItemDropUnder.Name = "toolStripMenuItemDropUnder";
+			resources.ApplyResources(this.toolStripMenuItemDropUnder, "toolStripMenuItemDropUnder");
+			this.toolStripMenuItemDropUnder.Click += new System.EventHandler(this.toolStripMenuItemDropUnder_Click);
 			// 
 			// Viewer
 			// 
@@ -2510,6 +2546,8 @@ namespace ExtendedPDFViewer
 		private System.Windows.Forms.ToolStripMenuItem insertFileToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem appendFileToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem replaceWithFileToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem stampWithFileToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem underlayWithFileToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem2;
 		private System.Windows.Forms.ToolStripMenuItem rotateLeftToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem rotateRightToolStripMenuItem;
@@ -2523,6 +2561,8 @@ namespace ExtendedPDFViewer
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemDropInsert;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemDropAppend;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemDropReplace;
+		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemDropStamp;
+		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemDropUnder;
 		private System.Windows.Forms.ToolStripButton toolStripButtonZoomIn;
 		private System.Windows.Forms.ToolStripButton toolStripButtonZoomOut;
 		private System.Windows.Forms.ToolStripLabel toolStripLabelZoom;
