@@ -316,6 +316,7 @@ namespace ExtendedPDFViewer
                     SavePdf(pdfPath);
             }
             pdfPath = "";
+            dirty = false;
             pdf.CloseDocument();
             gdViewer1.Clear();
             thumbnailEx1.ClearAllItems();

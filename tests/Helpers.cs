@@ -332,3 +332,85 @@ namespace ExtendedPDFViewer.Tests
         }
     }
 }
+
+namespace ExtendedPDFViewer.Tests
+{
+    /// <summary>
+    /// A ThumbnailsControl in a shown Form, with its boxes and captions in strip order.
+    /// </summary>
+    class StripHost : Host
+    {
+        public readonly ThumbnailsControl Strip;
+        public readonly List<string> Progress = new List<string>();
+
+        public StripHost() : this(new ThumbnailsControl())
+        {
+        }
+
+        private StripHost(ThumbnailsControl strip) : base(strip)
+        {
+            Strip = strip;
+            Form.Height = 220;
+            Strip.ProgressChanged += e => Progress.Add(e.Crt + "/" + e.Count);
+        }
+
+        /// <summary>
+        /// Runs an action that rebuilds the strip and waits until every build it started has
+        /// ended: a build starts from a 100 ms timer, and waits for one that is running.
+        /// </summary>
+        public void Rebuild(Action action)
+        {
+            Progress.Clear();
+            action();
+            int seen = -1;
+            for (int i = 0; i < 100 && (seen != Progress.Count || Progress.LastOrDefault() != "0/0"); i++)
+            {
+                seen = Progress.Count;
+                Pump();
+                Pump();
+            }
+        }
+
+        public GdPicturePDF Show(string path)
+        {
+            GdPicturePDF pdf = new GdPicturePDF();
+            pdf.LoadFromFile(path, true);
+            Rebuild(() => Strip.PdfDoc = pdf);
+            return pdf;
+        }
+
+        public PictureBox[] Boxes()
+        {
+            return Get<Panel>(Strip, "panelThumbs").Controls.OfType<PictureBox>().OrderBy(c => c.Left).ToArray();
+        }
+
+        public string[] Captions()
+        {
+            return Get<Panel>(Strip, "panelThumbs").Controls.OfType<Label>().OrderBy(c => c.Left).Select(c => c.Text).ToArray();
+        }
+
+        public Point Center(int box)
+        {
+            PictureBox b = Boxes()[box];
+            return b.Parent.PointToScreen(new Point(b.Left + b.Width / 2, b.Top + b.Height / 2));
+        }
+
+        public void Down(int box, MouseButtons button = MouseButtons.Left)
+        {
+            Call(Strip, "p_MouseDown", Boxes()[box], new MouseEventArgs(button, 1, 5, 5, 0));
+        }
+
+        /// <summary>
+        /// Drags a box with the left button and lets go with the pointer at a screen point.
+        /// </summary>
+        public void Drag(int box, Point to)
+        {
+            PictureBox b = Boxes()[box];
+            Cursor.Position = Center(box);
+            Down(box);
+            Cursor.Position = to;
+            Call(Strip, "p_MouseUp", b, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Pump();
+        }
+    }
+}

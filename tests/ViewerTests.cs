@@ -413,6 +413,7 @@ namespace ExtendedPDFViewer.Tests
 
                 Host.Answer(DialogResult.No);
                 Assert.Equal(DialogResult.No, h.Viewer.ClosePdf(true));
+                Assert.False(h.Viewer.Dirty);
                 Assert.Equal(0, h.Viewer.CurrentPage);
                 Assert.Equal(0, h.Thumbs.ItemCount);
                 Assert.Equal("", h.PageBox);
