@@ -101,22 +101,22 @@ namespace ExtendedPDFViewer {
         }
 
         /// <summary>
-        /// Shifts images one slot left from the deleted page. If the window now holds more slots
-        /// than the document has pages, the last box and one label are removed. Otherwise the last
-        /// slot is filled from the page now at its position.
+        /// Shifts images one slot left from the deleted page. If the window now runs past the
+        /// document's last page, the last box and one label are removed. Otherwise the last slot is
+        /// filled from the page now at its position.
         /// </summary>
         public void DeletePage(int pageIndex) {
             // pageIndex is zero based
             int size = this.ClientRectangle.Height - 22 - SystemInformation.HorizontalScrollBarHeight;
             int i;
-            for (i = pageIndex; i < this.thumbs.Count - 1; i++) {
+            for (i = pageIndex; i < this.lockBase + this.thumbs.Count - 1; i++) {
                 this.thumbs[i - this.lockBase].Image = this.thumbs[i + 1 - this.lockBase].Image;
             }
 
-            if (this.thumbs.Count > this.pdfDoc.GetPageCount()) {
+            if (this.lockBase + this.thumbs.Count > this.pdfDoc.GetPageCount()) {
                 // remove last thumbnail
                 for (i = 0; i < this.panelThumbs.Controls.Count; i++) {
-                    if (this.panelThumbs.Controls[i].GetType() == typeof(Label) && ((int)this.panelThumbs.Controls[i].Tag) == (pageIndex + 1)) {
+                    if (this.panelThumbs.Controls[i].GetType() == typeof(Label) && ((int)this.panelThumbs.Controls[i].Tag) == (pageIndex - this.lockBase + 1)) {
                         this.panelThumbs.Controls.RemoveAt(i);
                         break;
                     }
@@ -125,7 +125,7 @@ namespace ExtendedPDFViewer {
                 this.thumbs.RemoveAt(this.thumbs.Count - 1);
             } else {
                 // reload last thumbnail
-                this.thumbs[this.thumbs.Count - 1].Image = (Image)this.GetThumbnail(this.thumbs.Count - 1, size - 10);
+                this.thumbs[this.thumbs.Count - 1].Image = (Image)this.GetThumbnail(this.lockBase + this.thumbs.Count - 1, size - 10);
             }
 
             int count = this.pdfDoc.GetPageCount();

@@ -15,6 +15,14 @@ namespace ExtendedPDFViewer.Tests
             return Files.Widths(path);
         }
 
+        // The height of the white sheet drawn down the middle of a box's image: pages 400 high
+        // and wider than that are drawn the lower, the wider they are.
+        static int SheetHeight(Image image)
+        {
+            Bitmap b = (Bitmap)image;
+            return Enumerable.Range(0, b.Height).Count(y => b.GetPixel(b.Width / 2, y).ToArgb() == Color.White.ToArgb());
+        }
+
         [Fact]
         public void StripShowsOneCaptionedPageBoxPerPageAndSelectsTheFirst()
         {
@@ -143,6 +151,33 @@ namespace ExtendedPDFViewer.Tests
                 h.Rebuild(() => h.Strip.Refresh());
                 Assert.Equal(2, h.Boxes().Length);
                 Assert.Equal(1, h.Strip.SelectedIndex);
+            }
+        }
+
+        [Fact]
+        public void DeleteInsideAWindowShiftsItsBoxesAndDropsSlotsPastTheEnd()
+        {
+            using (StripHost h = new StripHost())
+            {
+                h.Strip.LockCount = 3;
+                GdPicturePDF pdf = h.Show(Files.Pdf(300, 350, 400, 450, 500));
+                h.Rebuild(() => h.Strip.LockBase = 1);
+                Image[] before = h.Boxes().Select(b => b.Image).ToArray();
+                int height450 = SheetHeight(before[2]);
+                pdf.DeletePage(3);
+                h.Strip.DeletePage(2);
+                Assert.Equal(new[] { "Page 2 of 4", "Page 3 of 4", "Page 4 of 4" }, h.Captions());
+                Assert.Same(before[0], h.Boxes()[0].Image);
+                Assert.Same(before[2], h.Boxes()[1].Image);
+                Assert.True(SheetHeight(h.Boxes()[2].Image) < height450);
+
+                pdf = h.Show(Files.Pdf(300, 350, 400, 450, 500));
+                h.Rebuild(() => h.Strip.LockBase = 2);
+                before = h.Boxes().Select(b => b.Image).ToArray();
+                pdf.DeletePage(3);
+                h.Strip.DeletePage(2);
+                Assert.Equal(new[] { "Page 3 of 4", "Page 4 of 4" }, h.Captions());
+                Assert.Equal(new[] { before[1], before[2] }, h.Boxes().Select(b => b.Image));
             }
         }
     }
