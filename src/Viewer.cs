@@ -241,6 +241,7 @@ namespace ExtendedPDFViewer
         /// </summary>
         void listView_DragDrop(object sender, DragEventArgs e)
         {
+            dragTimer.Stop();
             if (e.Data.GetDataPresent(DataFormats.FileDrop, false) == true)
             {
                 string filePath = GetDrop(e, false);
@@ -397,8 +398,8 @@ namespace ExtendedPDFViewer
 			dragTimer = new System.Windows.Forms.Timer();
 			dragTimer.Tick += new EventHandler(dragTimer_Tick);
 			dragTimer.Interval = 100;
-			// The control receives application-wide messages from here on. PreFilterMessage
-			// narrows them to its own child windows.
+			// The control receives application-wide messages from here on, until Dispose removes
+			// the filter. PreFilterMessage narrows them to its own child windows.
 			Application.AddMessageFilter(this);
 		}
 
@@ -431,8 +432,7 @@ namespace ExtendedPDFViewer
 		}
 
 		/// <summary>
-		/// The timer is stopped only when the drag leaves the list. A drop inside the list leaves
-		/// it running.
+		/// The timer is stopped when the drag leaves the list, and by a drop inside it.
 		/// </summary>
 		void listView_DragLeave(object sender, EventArgs e)
 		{
@@ -801,6 +801,7 @@ namespace ExtendedPDFViewer
                                 gdViewer1.DisplayPage(idx);
                                 thumbnailEx1.LoadFromGdViewer(gdViewer1);
                             }
+                            gdImage.ReleaseGdPictureImage(imageId);
                         }
                         RiseDcumentChanged();
                     }
@@ -963,7 +964,7 @@ namespace ExtendedPDFViewer
             if (viewMode != ViewMode.edit)
                 return;
             this.Cursor = Cursors.WaitCursor;
-            for (int i = -1; i < pdf.GetPageCount(); i++)
+            for (int i = 0; i < pdf.GetPageCount(); i++)
             {
                 if (thumbnailEx1.GetItemSelectState(i))
                 {
@@ -987,7 +988,7 @@ namespace ExtendedPDFViewer
             if (viewMode != ViewMode.edit)
                 return;
             this.Cursor = Cursors.WaitCursor;
-            for (int i = -1; i <pdf.GetPageCount(); i++)
+            for (int i = 0; i <pdf.GetPageCount(); i++)
             {
                 if (thumbnailEx1.GetItemSelectState(i))
                 {
@@ -1011,7 +1012,7 @@ namespace ExtendedPDFViewer
             if (viewMode != ViewMode.edit)
                 return;
             this.Cursor = Cursors.WaitCursor;
-            for (int i = -1; i < pdf.GetPageCount(); i++)
+            for (int i = 0; i < pdf.GetPageCount(); i++)
             {
                 if (thumbnailEx1.GetItemSelectState(i))
                 {
@@ -1032,7 +1033,7 @@ namespace ExtendedPDFViewer
 
         private void SelectAll()
         {
-            for (int i = -1; i < pdf.GetPageCount(); i++)
+            for (int i = 0; i < pdf.GetPageCount(); i++)
             {
                 thumbnailEx1.SetItemSelectState(i, true);
             }
@@ -1359,6 +1360,8 @@ namespace ExtendedPDFViewer
                 if (n > l)
                     n = l;
             }
+            else
+                n = -1;
             if (n > 0)
                 toolStripTextBoxPage.Text = n.ToString();
             else
@@ -1853,6 +1856,8 @@ namespace ExtendedPDFViewer
 			{
 				components.Dispose();
 			}
+			if (disposing)
+				Application.RemoveMessageFilter(this);
 			base.Dispose(disposing);
 		}
 

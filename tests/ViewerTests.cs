@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -156,7 +158,8 @@ namespace ExtendedPDFViewer.Tests
         [Fact]
         public void ArrowKeysPanALargePage()
         {
-            using (ViewerHost h = new ViewerHost(Files.Pdf(300)))
+            ViewerHost h;
+            using (h = new ViewerHost(Files.Pdf(300)))
             {
                 h.Viewer.ZoomSettings = 400;
                 h.Key(Keys.Right);
@@ -167,6 +170,10 @@ namespace ExtendedPDFViewer.Tests
                 h.Key(Keys.Left);
                 Assert.Equal(0, h.View.GetDocumentLeft());
             }
+            // A disposed Viewer no longer takes the application's keys: Mono keeps the filters in
+            // message_filters.
+            ArrayList filters = (ArrayList)typeof(Application).GetField("message_filters", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.DoesNotContain(h.Viewer, filters.Cast<object>());
         }
 
         [Fact]
@@ -365,7 +372,9 @@ namespace ExtendedPDFViewer.Tests
                 Rectangle item = list.Items[1].Bounds;
                 Point p = list.PointToScreen(new Point(item.X + item.Width / 2, item.Y + item.Height / 2));
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
+                h.Call("listView_DragEnter", list, new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Copy, DragDropEffects.Copy));
                 h.Call("listView_DragDrop", list, new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+                Assert.False(h.Get<System.Windows.Forms.Timer>("dragTimer").Enabled);
                 ContextMenuStrip menu = h.Get<ContextMenuStrip>("contextMenuStripDrop");
                 Assert.Equal(new[] { 1 }, h.Selected());
                 Assert.True(menu.Visible);
