@@ -109,6 +109,10 @@ namespace ExtendedPDFViewer {
             // pageIndex is zero based
             int size = this.ClientRectangle.Height - 22 - SystemInformation.HorizontalScrollBarHeight;
             int i;
+            if (pageIndex < this.lockBase) {
+                // a page before the window shifts every box, as the window's first page would
+                pageIndex = this.lockBase;
+            }
             for (i = pageIndex; i < this.lockBase + this.thumbs.Count - 1; i++) {
                 this.thumbs[i - this.lockBase].Image = this.thumbs[i + 1 - this.lockBase].Image;
             }
@@ -198,7 +202,10 @@ namespace ExtendedPDFViewer {
                 this.cancelShow = false;
                 this.ShowThumbsWork();
                 this.Select(toSelect);
-            } catch { }
+            } catch {
+                // a failed build must not keep later ones waiting for it
+                this.showingThumbs = false;
+            }
         }
         /// <summary>
         /// Builds one PictureBox and one caption Label per page in the window that starts at
@@ -215,11 +222,12 @@ namespace ExtendedPDFViewer {
             this.FireProgressChanged(0, count);
 
             // A lockCount of zero or less, or a document no longer than lockCount, shows every
-            // page.
+            // page. A window is cut at the document's last page.
             int max = count;
             if (this.lockCount > 0 && count > this.lockCount) {
                 max = this.lockCount;
             }
+            max = Math.Min(max, count - this.lockBase);
             for (int i = 0; i < max; i++) {
                 if (this.cancelShow) {
                     break;
@@ -453,7 +461,7 @@ namespace ExtendedPDFViewer {
                 } else {
                     // A plain click skips reselecting only when the single selection is already
                     // this thumb; it also collapses a multi-selection to one.
-                    if ((((int)pb.Tag) + this.lockBase) != this.selectedIndex || this.selectedThumbs.Count > 1) {
+                    if (((int)pb.Tag) != this.selectedIndex || this.selectedThumbs.Count > 1) {
                         this.Select(((int)pb.Tag) + this.lockBase);
                     }
                 }
@@ -485,7 +493,7 @@ namespace ExtendedPDFViewer {
                 this.selectedIndex = (int)this.selectedThumbs[0].Tag;
                 this.FireSelectedIndexChanged((crt + this.lockBase), (this.selectedIndex + this.lockBase));
             } else {
-                this.FireSelectedIndexChanged(this.selectedIndex, -1);
+                this.FireSelectedIndexChanged(this.selectedIndex + this.lockBase, -1);
             }
         }
         /// <summary>
@@ -554,13 +562,19 @@ namespace ExtendedPDFViewer {
         }
 
         /// <summary>
-        /// Images are detached before the boxes are removed from the panel and the list.
+        /// Images are detached before the boxes and captions are disposed and removed from the
+        /// panel and the list.
         /// </summary>
         private void ResetThumbs() {
             foreach (PictureBox pb in this.thumbs) {
                 if (pb.Image != null) {
                     pb.Image = null;
                 }
+            }
+            // A build still running stops adding boxes for the old window.
+            this.cancelShow = true;
+            while (this.panelThumbs.Controls.Count > 0) {
+                this.panelThumbs.Controls[0].Dispose();
             }
             this.panelThumbs.Controls.Clear();
             this.thumbs.Clear();

@@ -49,6 +49,8 @@ namespace ExtendedPDFViewer.Tests
                 h.Rebuild(() => h.Strip.LockBase = 2);
                 Assert.Equal(new[] { "Page 3 of 5", "Page 4 of 5" }, h.Captions());
                 Assert.Equal(2, h.Strip.SelectedPage);
+                h.Rebuild(() => h.Strip.LockBase = 4);
+                Assert.Equal(new[] { "Page 5 of 5" }, h.Captions());
                 h.Rebuild(() => h.Strip.LockCount = 0);
                 Assert.Equal(5, h.Captions().Length);
             }
@@ -151,6 +153,27 @@ namespace ExtendedPDFViewer.Tests
                 h.Rebuild(() => h.Strip.Refresh());
                 Assert.Equal(2, h.Boxes().Length);
                 Assert.Equal(1, h.Strip.SelectedIndex);
+
+                // A document handed in while a build runs replaces all of the old boxes.
+                GdPicturePDF next = new GdPicturePDF();
+                next.LoadFromFile(Files.Pdf(300, 350, 400), true);
+                h.Strip.ProgressChanged += e =>
+                {
+                    if (e.Crt == 1 && h.Strip.PdfDoc == pdf)
+                        h.Strip.PdfDoc = next;
+                };
+                h.Rebuild(() => h.Strip.Refresh());
+                Assert.Equal(new[] { "Page 1 of 3", "Page 2 of 3", "Page 3 of 3" }, h.Captions());
+
+                // A strip too low to draw in fails its build; the next build still runs.
+                h.Strip.Dock = DockStyle.None;
+                h.Strip.Height = 30;
+                h.Strip.Refresh();
+                Host.Pump();
+                Host.Pump();
+                h.Strip.Dock = DockStyle.Fill;
+                h.Rebuild(() => h.Strip.Refresh());
+                Assert.Equal(new[] { "Page 1 of 3", "Page 2 of 3", "Page 3 of 3" }, h.Captions());
             }
         }
 
@@ -178,6 +201,15 @@ namespace ExtendedPDFViewer.Tests
                 h.Strip.DeletePage(2);
                 Assert.Equal(new[] { "Page 3 of 4", "Page 4 of 4" }, h.Captions());
                 Assert.Equal(new[] { before[1], before[2] }, h.Boxes().Select(b => b.Image));
+
+                // A page deleted before the window shifts every box.
+                pdf = h.Show(Files.Pdf(300, 350, 400, 450, 500));
+                h.Rebuild(() => h.Strip.LockBase = 1);
+                before = h.Boxes().Select(b => b.Image).ToArray();
+                pdf.DeletePage(1);
+                h.Strip.DeletePage(0);
+                Assert.Equal(new[] { "Page 2 of 4", "Page 3 of 4", "Page 4 of 4" }, h.Captions());
+                Assert.Equal(new[] { before[1], before[2] }, h.Boxes().Take(2).Select(b => b.Image));
             }
         }
     }
