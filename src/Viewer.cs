@@ -167,7 +167,7 @@ namespace ExtendedPDFViewer
         /// <summary>
         /// dirty is set before the event fires, so handlers already see Dirty as true.
         /// </summary>
-        private void RiseDcumentChanged()
+        private void RiseDocumentChanged()
 		{
 			dirty = true;
             if (DocumentChanged != null)
@@ -456,7 +456,7 @@ namespace ExtendedPDFViewer
             // Thumbnail indexes are 0-based and PDF page numbers are 1-based.
             pdf.MovePage(srcIdx + 1, dstIdx + 1);
             Recount();
-            RiseDcumentChanged();
+            RiseDocumentChanged();
         }
 
         private void thumbnailEx1_ItemClicked(int Idx, MouseButton Button)
@@ -508,7 +508,7 @@ namespace ExtendedPDFViewer
             if (viewMode != ViewMode.edit)
                 return;
             int idx = -1;
-            bool showQuestiont = true;
+            bool showQuestion = true;
             // Deletion runs from the last page down, so deleting page i+1 never shifts the indexes
             // of pages still to be checked.
             for (int i = pdf.GetPageCount() - 1; i >= 0; i--)
@@ -517,16 +517,16 @@ namespace ExtendedPDFViewer
                 {
                     // One confirmation covers the whole selection. Answering No before anything is
                     // deleted leaves the document untouched.
-                    if (showQuestiont)
+                    if (showQuestion)
                     {
                         if (MessageBox.Show(Properties.Resources.delPage, Properties.Resources.warning,
                             MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.No)
                             return;
-                        showQuestiont = false;
+                        showQuestion = false;
                     }
                     pdf.DeletePage(i + 1);
                     thumbnailEx1.RemoveItem(i);
-                    RiseDcumentChanged();
+                    RiseDocumentChanged();
                     // idx is set to the page after the highest deleted one and drops by one for
                     // each lower deletion. That is where that following page ends up. Example: 6
                     // pages with 3 and 5 deleted. i=4 gives idx=5, i=2 gives idx=4, and the old
@@ -548,7 +548,7 @@ namespace ExtendedPDFViewer
                 PageNav();
             }
             gdViewer1.Redraw();
-            RiseDcumentChanged();
+            RiseDocumentChanged();
         }
 
         /// <summary>
@@ -674,7 +674,7 @@ namespace ExtendedPDFViewer
 								gdViewer1.Redraw();
 							}
 							pdfLoaded.CloseDocument();
-							RiseDcumentChanged();
+							RiseDocumentChanged();
 						}
 					}
 					catch (System.Exception ex)
@@ -761,7 +761,7 @@ namespace ExtendedPDFViewer
                             // The TIFF handle is released on success only. On failure the
                             // exception skips this line.
                             gdImage.ReleaseGdPictureImage(imageId);
-                            RiseDcumentChanged();
+                            RiseDocumentChanged();
                         }
                     }
                     catch (System.Exception ex)
@@ -803,7 +803,7 @@ namespace ExtendedPDFViewer
                             }
                             gdImage.ReleaseGdPictureImage(imageId);
                         }
-                        RiseDcumentChanged();
+                        RiseDocumentChanged();
                     }
                     catch (System.Exception ex)
                     {
@@ -975,7 +975,7 @@ namespace ExtendedPDFViewer
             }
             gdViewer1.Redraw();
             this.Cursor = Cursors.Default;
-            RiseDcumentChanged();
+            RiseDocumentChanged();
         }
 
         private void rotateRightToolStripMenuItem_Click(object sender, EventArgs e)
@@ -999,7 +999,7 @@ namespace ExtendedPDFViewer
             }
             gdViewer1.Redraw();
             this.Cursor = Cursors.Default;
-            RiseDcumentChanged();
+            RiseDocumentChanged();
         }
 
         private void rotate180ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1023,7 +1023,7 @@ namespace ExtendedPDFViewer
             }
             gdViewer1.Redraw();
             this.Cursor = Cursors.Default;
-            RiseDcumentChanged();
+            RiseDocumentChanged();
         }
 
         private void selectAllPagesToolStripMenuItem_Click(object sender, EventArgs e)
