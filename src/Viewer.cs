@@ -554,7 +554,7 @@ namespace ExtendedPDFViewer
         /// <summary>
         /// Insert, append and replace act on one page, so they need exactly one selected thumbnail.
         /// </summary>
-        private void contextMenuStripPage_Opening(object sender, CancelEventArgs e)
+        private void contextMenuStripThumbnail_Opening(object sender, CancelEventArgs e)
         {
             int n = GetSelectedCount();
             insertFileToolStripMenuItem.Enabled = (n == 1);
@@ -1649,7 +1649,7 @@ namespace ExtendedPDFViewer
             Delete();
         }
 
-        private void contextMenuStripPage_Opening_1(object sender, CancelEventArgs e)
+        private void contextMenuStripPage_Opening(object sender, CancelEventArgs e)
         {
             zoomInToolStripMenuItem.Enabled = toolStripButtonZoomIn.Enabled;
             zoomOutToolStripMenuItem.Enabled = toolStripButtonZoomOut.Enabled;
@@ -2093,7 +2093,7 @@ namespace ExtendedPDFViewer
             this.deleteSelectedPagesDelToolStripMenuItem});
 			this.contextMenuStripPage.Name = "contextMenuStrip1";
 			resources.ApplyResources(this.contextMenuStripPage, "contextMenuStripPage");
-			this.contextMenuStripPage.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStripPage_Opening_1);
+			this.contextMenuStripPage.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStripPage_Opening);
 			// 
 			// zoomInToolStripMenuItem
 			// 
@@ -2403,7 +2403,7 @@ namespace ExtendedPDFViewer
             this.deletePageToolStripMenuItem});
 			this.contextMenuStripThumbnail.Name = "contextMenuStripPage";
 			resources.ApplyResources(this.contextMenuStripThumbnail, "contextMenuStripThumbnail");
-			this.contextMenuStripThumbnail.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStripPage_Opening);
+			this.contextMenuStripThumbnail.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStripThumbnail_Opening);
 			// 
 			// selectAllPagesToolStripMenuItem
 			// 
