@@ -835,7 +835,7 @@ namespace ExtendedPDFViewer
 		/// </summary>
 		private string GetFile(ref int first, bool ask, string filePath)
 		{
-			string filter = "";
+			string fileName = "";
 			first = 0;
 			if (filePath.Length == 0)
 			{
@@ -843,22 +843,22 @@ namespace ExtendedPDFViewer
 				{
 					dialog.Filter = "PDF files|*.pdf|Image files|*.*";
 					if (dialog.ShowDialog() == DialogResult.OK)
-						filter = dialog.FileName;
+						fileName = dialog.FileName;
 				}
 			}
 			else
-				filter = filePath;
+				fileName = filePath;
 
-			if (filter.Length > 0)
+			if (fileName.Length > 0)
 			{
-				string ext = Path.GetExtension(filter).ToLower();
+				string ext = Path.GetExtension(fileName).ToLower();
 				if (ext == ".pdf")
 				{
 					try
 					{
                         using (GdPicturePDF pdfFile = new GdPicturePDF())
 						{
-                            GdPictureStatus status = pdfFile.LoadFromFile(filter, true);
+                            GdPictureStatus status = pdfFile.LoadFromFile(fileName, true);
 							if (status != GdPictureStatus.OK)
 								throw new Exception("Error loading the PDF file");
 							int pn = pdfFile.GetPageCount();
@@ -876,7 +876,7 @@ namespace ExtendedPDFViewer
                         if (silent)
                             throw ex;
                         MessageBox.Show(ex.Message);
-						filter = "";
+						fileName = "";
 					}
 				}
 				else if (ext == ".tif" || ext == ".tiff")
@@ -885,7 +885,7 @@ namespace ExtendedPDFViewer
 					{
                         using (GdPictureImaging gdImage = new GdPictureImaging())
                         {
-                            int imageid = gdImage.TiffCreateMultiPageFromFile(filter, true);
+                            int imageid = gdImage.TiffCreateMultiPageFromFile(fileName, true);
                             if (imageid == 0)
                                 throw new Exception("Error loading the TIFF file");
                             int pn = gdImage.TiffGetPageCount(imageid);
@@ -901,7 +901,7 @@ namespace ExtendedPDFViewer
                         if (silent)
                             throw ex;
                         MessageBox.Show(ex.Message);
-						filter = "";
+						fileName = "";
 					}
 				}
 				else
@@ -912,7 +912,7 @@ namespace ExtendedPDFViewer
                         {
                             // The image is loaded only to check that it is readable, then released
                             // at once.
-                            int imageid = gdImage.CreateGdPictureImageFromFile(filter);
+                            int imageid = gdImage.CreateGdPictureImageFromFile(fileName);
                             gdImage.ReleaseGdPictureImage(imageid);
                             first = 1;
                         }
@@ -921,12 +921,12 @@ namespace ExtendedPDFViewer
                             if (silent)
                                 throw ex;
                             MessageBox.Show(ex.Message);
-                            filter = "";
+                            fileName = "";
                         }
                     }
 				}
 			}
-			return filter;
+			return fileName;
 		}
 
 		/// <summary>
