@@ -1353,10 +1353,7 @@ namespace ExtendedPDFViewer
             {
                 if (n < 1)
                     n = 1;
-                int p = 1;
                 int l = pdf.GetPageCount();
-                if (n < p)
-                    n = p;
                 if (n > l)
                     n = l;
             }
