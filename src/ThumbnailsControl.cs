@@ -129,7 +129,7 @@ namespace ExtendedPDFViewer {
                 this.thumbs.RemoveAt(this.thumbs.Count - 1);
             } else {
                 // reload last thumbnail
-                this.thumbs[this.thumbs.Count - 1].Image = (Image)this.GetThumbnail(this.lockBase + this.thumbs.Count - 1, size - 10);
+                this.thumbs[this.thumbs.Count - 1].Image = this.GetThumbnail(this.lockBase + this.thumbs.Count - 1, size - 10);
             }
 
             int count = this.pdfDoc.GetPageCount();
@@ -170,7 +170,7 @@ namespace ExtendedPDFViewer {
                 return;
             }
             int size = this.ClientRectangle.Height - 22 - SystemInformation.HorizontalScrollBarHeight;
-            this.thumbs[index - this.lockBase].Image = (Image)this.GetThumbnail(index, size - 10);
+            this.thumbs[index - this.lockBase].Image = this.GetThumbnail(index, size - 10);
         }
         /// <summary>
         /// Building is deferred through a 100 ms WinForms timer so it runs on the UI thread after
@@ -245,7 +245,7 @@ namespace ExtendedPDFViewer {
                 // is Tag + lockBase. Select, GetSelectedPages and the drag code all rely on this.
                 p.Tag = i;
                 this.thumbs.Add(p);
-                p.Image = (Image)this.GetThumbnail(i + this.lockBase, size - 10);
+                p.Image = this.GetThumbnail(i + this.lockBase, size - 10);
                 this.panelThumbs.Controls.Add(p);
                 p.Refresh();
 
@@ -707,8 +707,7 @@ namespace ExtendedPDFViewer {
         /// far from int overflow.
         /// </summary>
         public int Compare(RectControl x, RectControl y) {
-            Rectangle rx = x.Rect;
-            return rx.X - y.Rect.X;
+            return x.Rect.X - y.Rect.X;
         }
 
         #endregion
