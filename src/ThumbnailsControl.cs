@@ -651,19 +651,19 @@ namespace ExtendedPDFViewer {
     }
 
     public class SplitChangedEventArgs : EventArgs {
-        private bool splited = false;
+        private bool splitted = false;
         public int Page {
             get { return this.page; }
         }
         public bool Splitted {
-            get { return this.splited; }
+            get { return this.splitted; }
         }
 
         private int page = -1;
 
         public SplitChangedEventArgs(int page, bool split) {
             this.page = page;
-            this.splited = split;
+            this.splitted = split;
         }
     }
 
