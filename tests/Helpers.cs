@@ -331,10 +331,7 @@ namespace ExtendedPDFViewer.Tests
             return Files.Widths(path);
         }
     }
-}
 
-namespace ExtendedPDFViewer.Tests
-{
     /// <summary>
     /// A ThumbnailsControl in a shown Form, with its boxes and captions in strip order.
     /// </summary>
